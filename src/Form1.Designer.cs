@@ -37,6 +37,8 @@ namespace FileReview
             this.btnEditProj = new System.Windows.Forms.Button();
             this.txtFeedbackTitle = new System.Windows.Forms.TextBox();
             this.chkReformat = new System.Windows.Forms.CheckBox();
+            this.btnExport = new System.Windows.Forms.Button();
+            this.btnReformat = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // btnPath
@@ -253,11 +255,33 @@ namespace FileReview
             this.chkReformat.UseVisualStyleBackColor = true;
             this.chkReformat.CheckedChanged += new System.EventHandler(this.chkReformat_CheckedChanged);
             // 
+            // btnExport
+            // 
+            this.btnExport.Location = new System.Drawing.Point(962, 40);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Size = new System.Drawing.Size(57, 23);
+            this.btnExport.TabIndex = 20;
+            this.btnExport.Text = "Export";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
+            // 
+            // btnReformat
+            // 
+            this.btnReformat.Location = new System.Drawing.Point(1033, 40);
+            this.btnReformat.Name = "btnReformat";
+            this.btnReformat.Size = new System.Drawing.Size(75, 23);
+            this.btnReformat.TabIndex = 21;
+            this.btnReformat.Text = "Reformat";
+            this.btnReformat.UseVisualStyleBackColor = true;
+            this.btnReformat.Click += new System.EventHandler(this.btnReformat_Click);
+            // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1405, 1010);
+            this.Controls.Add(this.btnReformat);
+            this.Controls.Add(this.btnExport);
             this.Controls.Add(this.chkReformat);
             this.Controls.Add(this.txtFeedbackTitle);
             this.Controls.Add(this.btnEditProj);
@@ -312,5 +336,7 @@ namespace FileReview
         private System.Windows.Forms.Button btnEditProj;
         private System.Windows.Forms.TextBox txtFeedbackTitle;
         private System.Windows.Forms.CheckBox chkReformat;
+        private System.Windows.Forms.Button btnExport;
+        private System.Windows.Forms.Button btnReformat;
     }
 }

@@ -82,7 +82,7 @@ namespace FileReview
             WebClient wc = new WebClient();
             // The reply must be a bare number, for example "0.2". Any other reply skips the
             // prompt.
-            string s = wc.DownloadString("https://updates.example/filereview/checkin.php");
+            string s = wc.DownloadString(ConfigurationSettings.AppSettings["checkinurl"]);
             if (s != null && s.Length > 0)
             {
                 double curVer = 10;
@@ -477,8 +477,15 @@ namespace FileReview
 
         private void btnExport_Click(object sender, EventArgs e)
         {
-
-           
+            SqlCommand cmd = new SqlCommand(
+                    @"select r.* from fre.Review r
+                    join fre.Project p on p.id = r.ProjectId
+                    where p.Name = @Project order by r.id", GetCon());
+            cmd.Parameters.AddWithValue("@Project", this.cmbProject.Text);
+            SqlDataAdapter da = new SqlDataAdapter(cmd);
+            DataTable dt = new DataTable("Review");
+            da.Fill(dt);
+            DataTableToCSV(dt);
         }
         private void DataTableToCSV(DataTable dtDataTable)
         {
