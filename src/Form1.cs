@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -50,6 +51,9 @@ namespace FileReview
             // The install check runs first because the project and reviewer lookups below query
             // the fre tables, which do not exist until the script has run.
             FileReviewInstalledOnDbCheck();
+            // A declined or failed install closes, and so disposes, the form before it is shown.
+            if (this.IsDisposed)
+                return;
             ProjectRefresh();
             ReviewerGetLast();
             this.Text = "FileReview " + Version;
@@ -82,11 +86,20 @@ namespace FileReview
             WebClient wc = new WebClient();
             // The reply must be a bare number, for example "0.2". Any other reply skips the
             // prompt.
-            string s = wc.DownloadString(ConfigurationSettings.AppSettings["checkinurl"]);
+            // An unreachable update server skips the check.
+            string s;
+            try
+            {
+                s = wc.DownloadString(ConfigurationSettings.AppSettings["checkinurl"]);
+            }
+            catch (WebException)
+            {
+                return;
+            }
             if (s != null && s.Length > 0)
             {
                 double curVer = 10;
-                if (Double.TryParse(s, out curVer))
+                if (Double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out curVer))
                 {
                     if (curVer > this.Version && MessageBox.Show(String.Format("Version {0} is available. Do you want to visit {1} to get the new version?", curVer, sUrl), "New version available", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
@@ -207,7 +220,7 @@ namespace FileReview
                 // A new folder restarts at the first file.
                 currentFileIndex = 0;
                 FileRefresh();
-                this.Text = this.Text + " " + folderPathLastSelect ;
+                this.Text = "FileReview " + Version + " " + folderPathLastSelect ;
             }
         }
         private void FileListRefresh(string sPath)
@@ -337,6 +350,9 @@ namespace FileReview
         }
         private void ReviewAdd(int HasIssues, string sFeedback)
         {
+            // Before a folder is opened or past the last file there is no file to review.
+            if (currentFileIndex >= fileList.Count)
+                return;
             SqlCommand spCommand = new SqlCommand("fre.ReviewAdd", GetCon())
             {
                 Parameters =
@@ -353,10 +369,16 @@ namespace FileReview
                 CommandType = CommandType.StoredProcedure
             };
 
-            // Each call opens its own connection and closes it straight after the procedure runs.
+            // Each call opens its own connection and closes it after the procedure runs or fails.
             spCommand.Connection.Open();
-            spCommand.ExecuteNonQuery();
-            spCommand.Connection.Close();
+            try
+            {
+                spCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                spCommand.Connection.Close();
+            }
         }
 
         private string FileNameFromPath(string sPath)
@@ -378,8 +400,14 @@ namespace FileReview
                 CommandType = CommandType.StoredProcedure
             };
             spCommand.Connection.Open();
-            spCommand.ExecuteNonQuery();
-            spCommand.Connection.Close();
+            try
+            {
+                spCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                spCommand.Connection.Close();
+            }
             // The list is reloaded so the new project appears in it. This also clears
             // ProjectHasBeenSet.
             ProjectRefresh();
@@ -406,8 +434,7 @@ namespace FileReview
         private void SkipToTheNextNeededReview()
         {
             // Reformat is turned off while files are skipped, so files already reviewed are not
-            // reformatted on the way. The saved state is restored at the first file with no
-            // review.
+            // reformatted on the way. The saved state is restored once the loop ends.
             bool chkReformatState = chkReformat.Checked;
             chkReformat.Checked = false;
             // The loop ends at the first file with no review or when the index passes the end of
@@ -416,11 +443,8 @@ namespace FileReview
             {
                 SeeNextFile();
                 FileRefresh();
-                if (!HasPastReview)
-                {
-                    chkReformat.Checked = chkReformatState;
-                }
             }
+            chkReformat.Checked = chkReformatState;
         }
         private string ReviewGetLastFromPath(string sPath, out bool pReviewFound)
         {
@@ -510,10 +534,11 @@ namespace FileReview
                     if (!Convert.IsDBNull(dr[i]))
                     {
                         string value = dr[i].ToString();
-                        // A value holding a comma is wrapped in quotes so it stays one field.
-                        if (value.Contains(','))
+                        // A value holding a comma, quote or line break is wrapped in quotes, its quotes
+                        // doubled, so it stays one field.
+                        if (value.Contains(',') || value.Contains('"') || value.Contains('\n') || value.Contains('\r'))
                         {
-                            value = String.Format("\"{0}\"", value);
+                            value = String.Format("\"{0}\"", value.Replace("\"", "\"\""));
                             sw.Write(value);
                         }
                         else

@@ -14,7 +14,10 @@ namespace FileReview
             // Both calls must come before the first form is created.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            // A form that closed itself while starting (install declined or failed) is not run.
+            Form1 form = new Form1();
+            if (!form.IsDisposed)
+                Application.Run(form);
         }
     }
 }

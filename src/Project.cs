@@ -23,8 +23,14 @@ namespace FileReview
             cmd.Parameters.AddWithValue("@Name", this.txtProjectName.Text);
             cmd.Parameters.AddWithValue("@OldName", ProjectName);
             cmd.Connection.Open();
-            cmd.ExecuteNonQuery();
-            cmd.Connection.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cmd.Connection.Close();
+            }
             this.Close();
         }
     }

@@ -24,9 +24,13 @@ namespace FileReview
             // that grammar version.
             TSql120Parser sqlParser = new TSql120Parser(false);
             IList<ParseError> ParseErrors;
-            // Parse errors are collected but never checked; a script with syntax errors still goes
-            // on to the generator.
+            // A script with syntax errors comes back as it is, since the generator would drop or
+            // truncate it.
             TSqlFragment sqlFragment = sqlParser.Parse(new StringReader(sqlCode), out ParseErrors);
+            if (ParseErrors.Count > 0)
+            {
+                return tSql;
+            }
             SqlScriptGeneratorOptions sqlScriptGeneratorOptions = new SqlScriptGeneratorOptions();
             sqlScriptGeneratorOptions.KeywordCasing = KeywordCasing.Uppercase;
             sqlScriptGeneratorOptions.IncludeSemicolons = true;

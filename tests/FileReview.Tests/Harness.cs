@@ -54,12 +54,15 @@ namespace FileReview.Tests
         }
 
         public void StopSqlServer() => standIns[0].Kill();
+        public void StopUpdateServer() => standIns[1].Kill();
 
         public Form1 Start()
         {
             Form?.Dispose();
             Form = new Form1();
-            Form.Show();
+            // A form that closed itself while starting is not shown.
+            if (!Form.IsDisposed)
+                Form.Show();
             return Form;
         }
 

@@ -14,9 +14,10 @@ namespace FileReview.Tests
         }
 
         [Fact]
-        public void FileOverOneMillionBytesComesBackUnchanged()
+        public void FileOverOneMillionBytesOrWithASyntaxErrorComesBackUnchanged()
         {
             Assert.Equal("select a,b from t", new Reformat().ReformatSql("select a,b from t", 1000001));
+            Assert.Equal("select a,b from t where", new Reformat().ReformatSql("select a,b from t where", 23));
         }
     }
 }

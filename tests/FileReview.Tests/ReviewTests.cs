@@ -32,6 +32,8 @@ namespace FileReview.Tests
             using (var h = new Harness())
             {
                 h.Start();
+                h.Click("btnOKSeeNext");
+                Assert.Equal("No files found in folder.", h.Info);
                 h.Project.Text = "Alpha";
                 h.Click("btnNewProj");
                 h.Project.Text = "Alpha";

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -14,6 +13,9 @@ namespace FileReview.Tests
         {
             using (var h = new Harness())
             {
+                h.On("Install FileReview db?", "No");
+                Assert.True(h.Start().IsDisposed);
+                h.On("Install FileReview db?", "Yes");
                 h.Start();
                 Assert.Contains(h.Said, s => s.Contains("Database is ready"));
                 Assert.Contains(h.Said, s => s.Contains("No prior review found"));
@@ -32,7 +34,7 @@ namespace FileReview.Tests
             using (var h = new Harness())
             {
                 h.Query("create schema fre");
-                Assert.ThrowsAny<SqlException>(() => h.Start());
+                Assert.True(h.Start().IsDisposed);
                 Assert.Contains(h.Said, s => s.StartsWith("Warning: Error in installation script.\nLine: 1 \nError: ") && s.Contains("SQL Command: \n-- Creates the FileReview"));
                 Assert.Contains(h.Said, s => s.Contains("Since installing the db failed"));
             }
@@ -66,12 +68,14 @@ namespace FileReview.Tests
         }
 
         [Fact]
-        public void HigherVersionOffersTheDownloadPage()
+        public void HigherVersionOffersTheDownloadPageAndAnUnreachableServerIsSkipped()
         {
             using (var h = new Harness("0.2"))
             {
                 h.Start();
                 Assert.Contains(h.Said, s => s.StartsWith("New version available: Version 0.2 is available."));
+                h.StopUpdateServer();
+                Assert.True(h.Start().Visible);
             }
         }
     }
