@@ -19,14 +19,13 @@ namespace FileReview
             {
                 return tSql;
             }
-            string sqlCode = tSql;
             // Parser and generator both use the 120 dialect, so the regenerated script follows
             // that grammar version.
             TSql120Parser sqlParser = new TSql120Parser(false);
             IList<ParseError> ParseErrors;
             // A script with syntax errors comes back as it is, since the generator would drop or
             // truncate it.
-            TSqlFragment sqlFragment = sqlParser.Parse(new StringReader(sqlCode), out ParseErrors);
+            TSqlFragment sqlFragment = sqlParser.Parse(new StringReader(tSql), out ParseErrors);
             if (ParseErrors.Count > 0)
             {
                 return tSql;
