@@ -383,7 +383,7 @@ namespace FileReview
 
         private string FileNameFromPath(string sPath)
         {
-            FileInfo fi = new FileInfo(fileList[currentFileIndex]);
+            FileInfo fi = new FileInfo(sPath);
             return fi.Name;
             
         }
